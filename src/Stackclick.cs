@@ -1,0 +1,92 @@
+using UnityEngine;
+using System.Collections;
+
+public class stackClick : MonoBehaviour {
+
+	private bool isclick;
+	private int scale;
+	private float i;
+	
+	public AudioClip energySound;
+
+	private void OnDisable()
+	{
+		SoundManager.instance.StopGameSound ();
+	}
+
+	void Start()
+	{
+		isclick=false;
+		i=StackCake.Instance.randomNum[StackCake.num];
+	}
+	
+	void Update()
+	{
+		if(StackCake.Instance.isRun)
+		{
+			Operate();
+		}
+	}
+	
+	private void Operate()
+	{
+		scale=Mathf.FloorToInt(i*100f);
+		if(Input.GetMouseButton(0)&&!isclick)
+		{
+			gameObject.GetComponent<tk2dSprite>().scale=new Vector3(i,i,1);
+			transform.FindChild("scale").gameObject.GetComponent<tk2dTextMesh>().text=scale.ToString()+"%";
+			transform.FindChild("scale").gameObject.GetComponent<tk2dTextMesh>().scale=new Vector3(i,i,1);
+			StackCake.Instance.scale[StackCake.num]=scale;
+			StartCoroutine("Wait");
+		}
+		if(Input.GetMouseButtonDown(0)&&!isclick)
+		{
+			SoundManager.instance.PlayGameSound(energySound);
+		}
+		if(Input.GetMouseButtonUp(0))
+		{
+			isclick=true;
+			SoundManager.instance.StopGameSound();
+		}
+		if(isclick)
+		{
+			Commit();
+		}
+		if(StackCake.Instance.scale[StackCake.num-1]<StackCake.Instance.scale[StackCake.num])
+		{
+			StartCoroutine(stackError());
+			StackCake.Instance.isRun=false;
+		}
+	}
+	
+	IEnumerator stackError()
+	{
+		yield return new WaitForSeconds(0.5f);
+		Commit();
+	}
+	
+	IEnumerator Wait()
+	{
+		yield return new WaitForSeconds(0.2f);
+		i+=0.01f;
+	}
+	
+	private void Commit()
+	{
+		if(StackCake.num<=4)
+		{
+			StackCake.Instance.Move(StackCake.num);
+			StackCake.Instance.CancleSprict(StackCake.num);
+			StackCake.num++;
+		}
+		else
+		{
+			if(StackCake.Instance.isRun)
+			{
+				StackCake.Instance.GetScole();
+			}
+			StackCake.Instance.Move(5);
+			StackCake.Instance.CancleSprict(5);
+		}
+	}
+}
