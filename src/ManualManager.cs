@@ -57,5 +57,7 @@ public class ManualManager : MonoBehaviour {
 	void OnApplicationPause(bool pause){
 		PauseText.text = "OnApplicationPause:" + pause;
 	}
-	void OnApplicationQuit(){}
+	void OnApplicationQuit(){
+		PlayerPrefs.SetString("OnApplicationQuit", "OnApplicationQuit:" + System.DateTime.Now);
+	}
 }

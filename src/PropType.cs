@@ -1,0 +1,6 @@
+public enum PropType {
+	addTime,
+	block,
+	addSpeed,
+	bg
+}
