@@ -34,9 +34,10 @@ namespace UnityEngine
 		}
 		public static void Destroy(Object obj) { if ((object)obj != null) Host.pendingDestroy.Add(obj); }
 		public static void DontDestroyOnLoad(Object obj) { Host.RootOf(obj).keepOnLoad = true; }
-		public static Object FindObjectOfType(Type type)
+		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+		public static Object[] FindObjectsOfType(Type type)
 		{
-			return Host.objects.Where(go => go.live).SelectMany(go => go.components).FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
+			return Host.objects.Where(go => go.live).SelectMany(go => go.components).Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
 		}
 	}
 
