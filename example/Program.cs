@@ -23,6 +23,8 @@ static class Program
 		GameEventManager.GameOver += () => ended = "GameOver: " + DataManager.Instance.FailIntroduce;
 		GameEventManager.GameFinish += () => ended = "GameFinish: " + DataManager.Instance.Score;
 		Scenes.Load(args[0]);
+		// As the game's countdown would.
+		GameEventManager.TriggerGameStart();
 		Report();
 		string line;
 		while ((line = Console.ReadLine()) != null)

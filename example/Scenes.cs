@@ -12,7 +12,7 @@ public static class Scenes
 		"FrogControl", "Jump", "Penguin", "SoapControl", "StackCake", "GoldenFingers", "Loading", "ManualManager", "Demo" };
 	static readonly List<GameObject> built = new List<GameObject>();
 
-	// Loads the scene afresh, runs its first frame (every Start) and starts the game, as the countdown would.
+	// Loads the scene afresh and runs its first frame, so every Start has run.
 	public static void Load(string name)
 	{
 		Host.Unload();
@@ -25,7 +25,6 @@ public static class Scenes
 			go.SetActive(true);
 		built.Clear();
 		Host.Frame(1 / 60f);
-		GameEventManager.TriggerGameStart();
 	}
 
 	static void Build(string name)

@@ -20,6 +20,7 @@ public abstract class SceneTest : IDisposable
 		GameEventManager.GameOver += over;
 		GameEventManager.GameFinish += finish;
 		Scenes.Load(scene);
+		GameEventManager.TriggerGameStart();
 	}
 
 	public void Dispose()
