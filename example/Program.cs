@@ -20,8 +20,8 @@ static class Program
 			Console.WriteLine("Scenes: " + string.Join(", ", Scenes.Names));
 			return 1;
 		}
-		GameEventManager.GameOver += () => ended = "GameOver: " + DataManager.Instance.FailIntroduce;
-		GameEventManager.GameFinish += () => ended = "GameFinish: " + DataManager.Instance.Score;
+		GameEventManager.GameOver += () => ended = "GameOver";
+		GameEventManager.GameFinish += () => ended = "GameFinish";
 		Scenes.Load(args[0]);
 		// As the game's countdown would.
 		GameEventManager.TriggerGameStart();
@@ -100,8 +100,9 @@ static class Program
 		foreach (tk2dTextMesh text in UnityEngine.Object.FindObjectsOfType(typeof(tk2dTextMesh)))
 			if (shown.TryGetValue(text, out string old) ? old != text.text : text.text != "")
 				Console.WriteLine(text.name + ": " + (shown[text] = text.text));
+		// Some games set their fail text just after GameOver: it is read once the word is done.
 		if (ended != null)
-			Console.WriteLine(ended);
+			Console.WriteLine(ended + ": " + (ended == "GameOver" ? DataManager.Instance.FailIntroduce : DataManager.Instance.Score.ToString()));
 		ended = null;
 	}
 
