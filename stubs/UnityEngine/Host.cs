@@ -71,7 +71,7 @@ namespace UnityEngine
 		// The given number of fingers, all in one phase, for the next frame.
 		public static void Touch(int fingers, TouchPhase phase)
 		{
-			Input.touches = Enumerable.Range(0, fingers).Select(i => new Touch { fingerId = i, phase = phase }).ToArray();
+			Input.touches = Enumerable.Repeat(new Touch { phase = phase }, fingers).ToArray();
 		}
 		public static void Tilt(float x) { Input.acceleration = new Vector3(x, 0, -1); }
 		// A tap on the object: the mouse goes to it (screen and world coordinates are the same here).

@@ -19,7 +19,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public TouchPhase phase;
 	}
 
@@ -165,13 +164,8 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public string clip;
-		public bool isPlaying;
-		public void Play() { isPlaying = true; }
-		public void Play(string animation)
-		{
-			clip = animation;
-			isPlaying = true;
-		}
+		public void Play() { }
+		public void Play(string animation) { clip = animation; }
 	}
 
 	public class AudioClip : Object { }
