@@ -285,7 +285,7 @@ namespace UnityEngine
 
 		// Copies the object's hierarchy with its components' serialized fields (public or [SerializeField]);
 		// references into the copied hierarchy point at the copies. Awake and OnEnable run at the end.
-		internal static T Clone<T>(T original, Vector3? position) where T : Object
+		internal static T Clone<T>(T original, Vector3? position, Quaternion? rotation) where T : Object
 		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject source = original as GameObject ?? ((Component)(object)original).gameObject, copy;
@@ -296,6 +296,8 @@ namespace UnityEngine
 				copy.name = source.name + "(Clone)";
 				if (position.HasValue)
 					copy.transform.position = position.Value;
+				if (rotation.HasValue)
+					copy.transform.eulerAngles = rotation.Value.eulerAngles;
 				foreach (KeyValuePair<Object, Object> pair in map)
 					if (pair.Key is Component c && !(c is Transform))
 						CopyFields(c, (Component)pair.Value, map);
@@ -335,7 +337,7 @@ namespace UnityEngine
 		{
 			for (Type t = from.GetType(); t != typeof(Object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsNotSerialized
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly
 						&& (f.FieldType.IsValueType || f.FieldType == typeof(string) || f.FieldType.IsArray || typeof(Object).IsAssignableFrom(f.FieldType)))
 						f.SetValue(to, CopyValue(f.GetValue(from), map));
 		}

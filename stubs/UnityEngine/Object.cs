@@ -25,12 +25,10 @@ namespace UnityEngine
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 
-		public static T Instantiate<T>(T original) where T : Object { return Host.Clone(original, null); }
+		public static T Instantiate<T>(T original) where T : Object { return Host.Clone(original, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			T copy = Host.Clone(original, position);
-			Host.RootOf(copy).transform.eulerAngles = rotation.eulerAngles;
-			return copy;
+			return Host.Clone(original, position, rotation);
 		}
 		public static void Destroy(Object obj) { if ((object)obj != null) Host.pendingDestroy.Add(obj); }
 		public static void DontDestroyOnLoad(Object obj) { Host.RootOf(obj).keepOnLoad = true; }
