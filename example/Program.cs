@@ -116,7 +116,7 @@ static class Program
 		return null;
 	}
 
-	// Each active object: name, position, sprite or animation, text; "hidden" when its renderer is off.
+	// Each active object: name, position, angle when turned, sprite or playing animation, text; "hidden" when its renderer is off.
 	static void Look()
 	{
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
@@ -126,8 +126,9 @@ static class Program
 			SkeletonAnimation skeleton = t.GetComponent<SkeletonAnimation>();
 			tk2dTextMesh text = t.GetComponent<tk2dTextMesh>();
 			Console.WriteLine(t.name + " " + t.position
+				+ (t.eulerAngles.z != 0 ? " angle " + t.eulerAngles.z.ToString("0.0") : "")
 				+ (sprite != null && (sprite.spriteName != null || sprite.spriteId >= 0) ? " sprite " + (sprite.spriteName ?? sprite.spriteId.ToString()) : "")
-				+ (animator != null && animator.clipName != null ? " plays " + animator.clipName : "")
+				+ (animator != null && animator.playing ? " plays " + animator.clipName : "")
 				+ (skeleton != null && skeleton.state.GetCurrent(0) != null ? " plays " + skeleton.state.GetCurrent(0) : "")
 				+ (text != null ? " \"" + text.text + "\"" : "")
 				+ (t.gameObject.renderer != null && !t.gameObject.renderer.enabled ? " hidden" : ""));

@@ -1,6 +1,7 @@
 // The scenes, each built the way the engine loads one from its file: objects get their components'
 // values while inactive, then are activated. Reference fields a scene file would fill get blank
-// placeholders; by hand only what the code checks by name, tag, array length or type.
+// placeholders; by hand only what the code checks by name, tag, array length or type, an object two
+// scripts share, and what must not ride with an object that moves itself.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -49,9 +50,16 @@ public static class Scenes
 				Obj<Grade>("Grade");
 				Transform stairs = new GameObject("Stairs").transform;
 				stairs.parent = new GameObject("Stage").transform;
-				Obj<PersonControl>("Person", typeof(Animation)).transform.parent = stairs;
+				PersonControl climber = Obj<PersonControl>("Person", typeof(Animation));
+				climber.transform.parent = stairs;
+				// The climber moves itself: its time text, the floor and the door, one for it and the stairs, stand apart.
+				climber.TimeText = Obj<tk2dTextMesh>("TimeText");
+				climber.floor = Obj<tk2dSprite>("floor");
+				climber.door = Obj<tk2dSprite>("door");
 				Obj<ButtonControl_4>("ButtonControl_4");
-				Obj<StairControl_4>("StairControl_4").stair = Prefab<Stair_4>("Stair");
+				StairControl_4 flight = Obj<StairControl_4>("StairControl_4");
+				flight.stair = Prefab<Stair_4>("Stair");
+				flight.door = climber.door;
 				break;
 			case "CayManControl":
 				Obj<Grade>("Grade");
@@ -83,6 +91,11 @@ public static class Scenes
 				FrogControl runner = Obj<FrogControl>("Runner", typeof(tk2dSpriteAnimator), typeof(Collider2D));
 				runner.tag = "Player";
 				runner.transform.position = new Vector3(-1.4f, 0.1f, -0.041f);
+				// The texts and lane buttons don't ride with the runner as it changes lanes.
+				runner.UpButton = Obj<tk2dUIItem>("UpButton");
+				runner.DownButton = Obj<tk2dUIItem>("DownButton");
+				runner.ScoreText = Obj<tk2dTextMesh>("ScoreText");
+				runner.TimeText = Obj<tk2dTextMesh>("TimeText");
 				PropManage props = Obj<PropManage>("PropManage");
 				props.timer = Prop("timer", PropType.addTime);
 				props.block = Prop("block", PropType.block);
