@@ -96,6 +96,8 @@ public static class Scenes
 				runner.DownButton = Obj<tk2dUIItem>("DownButton");
 				runner.ScoreText = Obj<tk2dTextMesh>("ScoreText");
 				runner.TimeText = Obj<tk2dTextMesh>("TimeText");
+				// The clock it shows at its finish is a copy, kept out of the scene until then.
+				runner.Clock = Prefab<Renderer>("Clock").gameObject;
 				PropManage props = Obj<PropManage>("PropManage");
 				props.timer = Prop("timer", PropType.addTime);
 				props.block = Prop("block", PropType.block);
