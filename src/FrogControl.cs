@@ -128,13 +128,16 @@ public class FrogControl : MonoBehaviour
 	{
 		isAddSpeed = true;
 		// A boost lasts 2 seconds; afterward Speed is held at or above InitSpeed, since PropManage
-		// may have raised it meanwhile.
+		// may have raised it meanwhile, unless the run has finished and left it at zero.
 		Speed += 2;
 		yield return new WaitForSeconds(2f);
-		Speed -= 2;
-		if(Speed < InitSpeed)
+		if(isStart)
 		{
-			Speed = InitSpeed;
+			Speed -= 2;
+			if(Speed < InitSpeed)
+			{
+				Speed = InitSpeed;
+			}
 		}
 		isAddSpeed = false;
 	}
@@ -145,11 +148,12 @@ public class FrogControl : MonoBehaviour
 	IEnumerator waitSubtractSpeed()
 	{
 		isSubtract = true;
-		// The slowdown undoes itself after 2 seconds without the InitSpeed floor used by the
-		// boost.
+		// The slowdown undoes itself after 2 seconds, unless the run has finished meanwhile,
+		// without the InitSpeed floor used by the boost.
 		Speed -= 1;
 		yield return new WaitForSeconds(2f);
-		Speed += 1;
+		if(isStart)
+			Speed += 1;
 		isSubtract = false;
 		Debug.Log("isSubtract");
 	}

@@ -41,6 +41,7 @@ public class JumpBtn : MonoBehaviour
 					if (touch.phase == TouchPhase.Ended) {
 						Jump.Instance.ClickDoubleBtn ();
 						fingerCount = 0;
+						break;
 					}
 				}
 			}else{

@@ -19,6 +19,7 @@ public class Num : MonoBehaviour
     tk2dSprite sprite;
     GameObject result;
     Vector3 SpriteScale;
+    bool isClick = false;
    
     void Awake()
     {
@@ -56,9 +57,10 @@ public class Num : MonoBehaviour
    /// </summary>
    IEnumerator OnMouseDown()
     {
-        if (CountNumControl.instance.isStart)
+        // A sheep counts its first tap only; the last one of a round stays, hidden, until the next.
+        if (CountNumControl.instance.isStart && !isClick)
         {
-            
+            isClick = true;
             if (NumOfNum == CountNumControl.instance.AddNum)
             {
 

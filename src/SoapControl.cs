@@ -152,9 +152,8 @@ public class SoapControl : MonoBehaviour {
 		}
 	}
 	void CheckLose(){
-		// Loss bands are 60 to 70 and 290 to 300; a frame step that jumps past a band misses the
-		// loss check.
-		if(soapObject.transform.eulerAngles.z > 60 && soapObject.transform.eulerAngles.z < 70){
+		// The soap falls once it leans past 60 either way, however far one frame's step takes it.
+		if(soapObject.transform.eulerAngles.z > 60 && soapObject.transform.eulerAngles.z < 180){
 			ChangeBoyAngle();
 			// isStart is cleared first so Update stops rotating and rescoring once the soap falls.
 			isStart = false;
@@ -165,7 +164,7 @@ public class SoapControl : MonoBehaviour {
 			soapObject.rigidbody.constraints = RigidbodyConstraints.FreezePositionZ;
             StartCoroutine(waitForFinish());
 			return;
-		}else if(soapObject.transform.eulerAngles.z < 300 && soapObject.transform.eulerAngles.z > 290){
+		}else if(soapObject.transform.eulerAngles.z < 300 && soapObject.transform.eulerAngles.z > 180){
 			ChangeBoyAngle();
 			isStart = false;
 			soapObject.AddComponent<Rigidbody>();
@@ -185,11 +184,11 @@ public class SoapControl : MonoBehaviour {
 		GameEventManager.TriggerGameFinish();
     }
 	void ChangeBoyAngle(){
-		if(soapObject.transform.eulerAngles.z < 70){
+		if(soapObject.transform.eulerAngles.z < 180){
 			// The boy leans a third of the soap's angle, e.g. 66 gives 22 and 294 gives -22.
 			iTween.RotateTo(boyObject, new Vector3(0, 0, soapObject.transform.eulerAngles.z / 3), 0.3f);
 		}
-		else if(soapObject.transform.eulerAngles.z > 290){
+		else if(soapObject.transform.eulerAngles.z > 180){
 			iTween.RotateTo(boyObject, new Vector3(0, 0, -(360f - soapObject.transform.eulerAngles.z) / 3), 0.3f);
 		}
 	}

@@ -4,6 +4,7 @@ using System.Collections;
 public class stackClick : MonoBehaviour {
 
 	private bool isclick;
+	private bool isWait;
 	private int scale;
 	private float i;
 	
@@ -37,7 +38,9 @@ public class stackClick : MonoBehaviour {
 			transform.FindChild("scale").gameObject.GetComponent<tk2dTextMesh>().text=scale.ToString()+"%";
 			transform.FindChild("scale").gameObject.GetComponent<tk2dTextMesh>().scale=new Vector3(i,i,1);
 			StackCake.Instance.scale[StackCake.num]=scale;
-			StartCoroutine("Wait");
+			// The box grows one step each 0.2 seconds it is held, whatever the frame rate.
+			if(!isWait)
+				StartCoroutine("Wait");
 		}
 		if(Input.GetMouseButtonDown(0)&&!isclick)
 		{
@@ -67,8 +70,10 @@ public class stackClick : MonoBehaviour {
 	
 	IEnumerator Wait()
 	{
+		isWait=true;
 		yield return new WaitForSeconds(0.2f);
 		i+=0.01f;
+		isWait=false;
 	}
 	
 	private void Commit()

@@ -46,4 +46,16 @@ public class CountNumControlTests : SceneTest
 		AssertEnded("GameOver");
 		Assert.Equal("这都能数错？", FailText);
 	}
+
+	// The round's last sheep is only hidden while the next round waits, so it can be tapped again.
+	[Fact]
+	public void ASecondTapOnARightSheepCountsForNothing()
+	{
+		Num[] sheep = Round(3);
+		foreach (Num one in sheep)
+			Tap(one);
+		Tap(sheep[2]);
+		Round(4);
+		Assert.Empty(events);
+	}
 }

@@ -31,6 +31,14 @@ public class FrogControlTests : SceneTest
 				Host.Click((to > lane ? Runner.UpButton : Runner.DownButton).gameObject);
 	}
 
+	void Replay()
+	{
+		events.Clear();
+		Scenes.Load("FrogControl");
+		GameEventManager.TriggerGameStart();
+		lane = 1;
+	}
+
 	// Goes to the lane of the nearest prop of the type that is still ahead.
 	void Chase(PropType type)
 	{
@@ -87,16 +95,41 @@ public class FrogControlTests : SceneTest
 		{
 			// A game may bring no time pickup: then play another.
 			if (events.Count > 0)
-			{
-				events.Clear();
-				Scenes.Load("FrogControl");
-				GameEventManager.TriggerGameStart();
-				lane = 1;
-			}
+				Replay();
 			before = Runner.time;
 			Chase(PropType.addTime);
 			Host.Frame(1 / 60f);
 		}
 		Assert.Equal(before + 3 - 1 / 60f, Runner.time, 0.001f);
+	}
+
+	// Dodges until the last two seconds, then takes the prop: its effect outlasts the clock.
+	[Theory]
+	[InlineData(PropType.block)]
+	[InlineData(PropType.addSpeed)]
+	public void AnEffectThatOutlastsTheClockLeavesTheFinishedRunStill(PropType type)
+	{
+		Func<bool> running = () => type == PropType.block ? Runner.isSubtract : Runner.isAddSpeed;
+		bool early = false;
+		Until(() =>
+		{
+			// A game that brings no such prop then is played again.
+			if (events.Count > 0)
+				Replay();
+			if (Runner.time > 2)
+			{
+				Dodge();
+				early = running();
+			}
+			else
+			{
+				Chase(type);
+				early &= running();
+			}
+			return Runner.time <= 2 && !early && running();
+		}, 600);
+		AssertEnded("GameFinish");
+		Wait(2);
+		Assert.Equal(0, Runner.Speed);
 	}
 }

@@ -51,4 +51,13 @@ public class StackCakeTests : SceneTest
 		Assert.Equal(41, Percent(percent));
 		Assert.Equal("箱子太大了", FailText);
 	}
+
+	[Fact]
+	public void AHeldBoxGrowsOneStepEachFifthOfASecond()
+	{
+		tk2dTextMesh percent = Next();
+		Host.Mouse(true);
+		Wait(1);
+		Assert.InRange(Percent(percent), 33, 35);
+	}
 }
