@@ -71,13 +71,6 @@ public class iTween : MonoBehaviour
 		}
 		// Counting up from -delay: the tween begins once elapsed reaches zero.
 		tween.elapsed = -delay;
-		// A tween that is the same as one the object already runs is dropped (a repeated call does nothing).
-		foreach (iTween other in go.GetComponents<iTween>())
-			if (other.live && other.kind == kind && other.to == tween.to && other.time == tween.time && other.oncomplete == tween.oncomplete && other.target == tween.target)
-			{
-				Destroy(tween);
-				return;
-			}
 		tween.live = true;
 	}
 
