@@ -52,7 +52,7 @@ public class Buoy : MonoBehaviour
         iTweenArgs2.Add("easeType", iTween.EaseType.linear);
         iTweenArgs2.Add("time", 0.1f);
         // One step moves each tile one offset (1.35) left; two steps move 2.7.
-        iTweenArgs2.Add("amount", new UnityEngine.Vector3(-1.35f, 0, 0));
+        iTweenArgs2.Add("amount", new Vector3(-1.35f, 0, 0));
         iTween.MoveAdd(gameObject, iTweenArgs2);
     }
 
@@ -63,7 +63,7 @@ public class Buoy : MonoBehaviour
         Hashtable iTweenArgs2 = new Hashtable();
         iTweenArgs2.Add("easeType", iTween.EaseType.linear);
         iTweenArgs2.Add("time", 0.1f);
-        iTweenArgs2.Add("amount", new UnityEngine.Vector3(-2.7f, 0, 0));
+        iTweenArgs2.Add("amount", new Vector3(-2.7f, 0, 0));
         iTween.MoveAdd(gameObject, iTweenArgs2);
 
     }

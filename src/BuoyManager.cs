@@ -96,7 +96,7 @@ public class BuoyManager : MonoBehaviour
         // ends at 6.
         for (int i = 0; i < 6; i++)
         {
-            Buoy buoy = BuoyManager.instance.JugeBuoy(BuoyNum[i]).Spawn(initPos + i * offset);
+            Buoy buoy = JugeBuoy(BuoyNum[i]).Spawn(initPos + i * offset);
             buoy.transform.parent = transform;
             buoyNums++;
         }

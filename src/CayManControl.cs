@@ -120,7 +120,7 @@ public class CayManControl : MonoBehaviour
                 // Below the zone, each unit past the tolerance costs 100 points. With a zone
                 // height of 2 (tolerance 0.6) and the pointer 1.0 below centre, the score is 60.
                 // Any score under 100 counts as a lost round.
-                ShowScore(100 - (int)((dis / 1.0f) * 100));
+                ShowScore(100 - (int)(dis * 100));
                 StartCoroutine(Lose());
             }
         }
@@ -194,18 +194,16 @@ public class CayManControl : MonoBehaviour
         Hashtable args = new Hashtable();
         args.Add("easeType", iTween.EaseType.easeOutBounce);
         args.Add("time", 1.0f);
-        Vector3 pos = EnergyInitPos + new Vector3(1.7f, 0, 0);
-        args.Add("position", pos);
+        args.Add("position", EnergyInitPos + new Vector3(1.7f, 0, 0));
         iTween.MoveTo(EnergyBar, args);
 
     }
 
     void EnergyPointerMove(bool isShow)
     {
-        float time = 1.0f;
         Hashtable args = new Hashtable();
         args.Add("easeType", iTween.EaseType.easeInQuad);
-        args.Add("time", time);
+        args.Add("time", 1.0f);
         Vector3 pos;
         if (isShow)
         {
@@ -235,8 +233,7 @@ public class CayManControl : MonoBehaviour
         EnergyPointerMove(false);
         // 1.8 s in total pass between the pointer's return and the next round.
         yield return new WaitForSeconds(0.8f);
-        float waitTime = 1.0f;
-        yield return new WaitForSeconds(waitTime);
+        yield return new WaitForSeconds(1.0f);
         StartCoroutine(StartGame());
     }
 

@@ -113,7 +113,7 @@ public class GassNumber : MonoBehaviour
         para[1].text = v1.ToString();
         para[1].Commit();
         int s = Random.Range(0, 2);
-        para[2].text = sysmbol[s].ToString();
+        para[2].text = sysmbol[s];
         para[2].Commit();
         // Subtraction can give a negative answer, for example 3 - 7 = -4.
         if (s == 0) total = v0 + v1;
@@ -171,7 +171,7 @@ public class GassNumber : MonoBehaviour
         // plays.
         if (!isRun)
         {
-            para[3].text = number.ToString();
+            para[3].text = number;
             para[3].Commit();
             if (number == total.ToString())
             {
@@ -214,7 +214,7 @@ public class GassNumber : MonoBehaviour
     {
         for (int i = 0; i < 4; i++)
         {
-            para[i].text = new string("?".ToCharArray());
+            para[i].text = "?";
         }
     }
     void CountTime()

@@ -31,15 +31,14 @@ public class Num : MonoBehaviour
 
     void Init()
     {
-        Vector3 b = new Vector3(1, 1, 1);
         int a = Random.Range(1, 7);
         sprite.SetSprite("mianyang_"+ a.ToString());
-        int randnum = UnityEngine.Random.Range(0, 5);
+        int randnum = Random.Range(0, 5);
         // Speed starts at 0, so the spin is 0.2 to 0.8 degrees per frame in steps of 0.15.
         Speed = Speed + 0.15f * randnum;
         RotateSpeed = new Vector3(0, 0, 0.2f + Speed);
         // Range(5, 11) yields 5..10, so the scale is 0.5 to 1.0.
-        SpriteScale = 0.1f * Random.Range(5, 11) * b;
+        SpriteScale = 0.1f * Random.Range(5, 11) * Vector3.one;
         sprite.gameObject.transform.localScale = SpriteScale;
     }
 

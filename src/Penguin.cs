@@ -169,10 +169,8 @@ public class Penguin : MonoBehaviour
 	}
 		
 	public float RandomPositionX(){
-		float x = 0;
 		// The integer range gives -6 to 5, so x runs from -0.6 to 0.5 in steps of 0.1.
-		x = Random.Range(-6,6) / 10.0f;
-		return x;
+		return Random.Range(-6,6) / 10.0f;
 		}
 	
 	/// <summary>
