@@ -32,8 +32,8 @@ public class AddTime : MonoBehaviour {
 		float time = 0.8f;
 		float beginTime = Time.time;
 		tk2dSprite sprite = gameObject.GetComponent<tk2dSprite>();
-		Color startColor0 = new Color(1,1,1,1);
-		Color lastColor0 = new Color(1,1,1,0);
+		Color startColor = new Color(1,1,1,1);
+		Color lastColor = new Color(1,1,1,0);
 		for(int i =0; ;i++)
 		{
 			yield return 1;
@@ -44,7 +44,7 @@ public class AddTime : MonoBehaviour {
 			}
 			// Fraction of the fade elapsed, e.g. 0.4 s of 0.8 s gives alpha 0.5.
 			float smoothval = yTime/time;
-			sprite.color = Color.Lerp(startColor0, lastColor0,smoothval);
+			sprite.color = Color.Lerp(startColor, lastColor,smoothval);
 		}
 	} 
 

@@ -48,23 +48,23 @@ public class Buoy : MonoBehaviour
     {
         step = 1;
         StartCoroutine(JugePosition());
-        Hashtable iTweenArgs2 = new Hashtable();
-        iTweenArgs2.Add("easeType", iTween.EaseType.linear);
-        iTweenArgs2.Add("time", 0.1f);
+        Hashtable iTweenArgs = new Hashtable();
+        iTweenArgs.Add("easeType", iTween.EaseType.linear);
+        iTweenArgs.Add("time", 0.1f);
         // One step moves each tile one offset (1.35) left; two steps move 2.7.
-        iTweenArgs2.Add("amount", new Vector3(-1.35f, 0, 0));
-        iTween.MoveAdd(gameObject, iTweenArgs2);
+        iTweenArgs.Add("amount", new Vector3(-1.35f, 0, 0));
+        iTween.MoveAdd(gameObject, iTweenArgs);
     }
 
     void TwoStep()
     {
         step = 2;
         StartCoroutine(JugePosition());
-        Hashtable iTweenArgs2 = new Hashtable();
-        iTweenArgs2.Add("easeType", iTween.EaseType.linear);
-        iTweenArgs2.Add("time", 0.1f);
-        iTweenArgs2.Add("amount", new Vector3(-2.7f, 0, 0));
-        iTween.MoveAdd(gameObject, iTweenArgs2);
+        Hashtable iTweenArgs = new Hashtable();
+        iTweenArgs.Add("easeType", iTween.EaseType.linear);
+        iTweenArgs.Add("time", 0.1f);
+        iTweenArgs.Add("amount", new Vector3(-2.7f, 0, 0));
+        iTween.MoveAdd(gameObject, iTweenArgs);
 
     }
 

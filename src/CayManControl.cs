@@ -49,7 +49,7 @@ public class CayManControl : MonoBehaviour
         EnergyPointerInitPos = EnergyPointer.transform.position;
     }
 
-    IEnumerator ReayToStart()
+    IEnumerator ReadyToStart()
     {
         ShowEnergyBar();
         yield return new WaitForSeconds(1.0f);
@@ -239,7 +239,7 @@ public class CayManControl : MonoBehaviour
 
     void GameStart()
     {
-        StartCoroutine(ReayToStart());
+        StartCoroutine(ReadyToStart());
     }
 
     void GameFinish()

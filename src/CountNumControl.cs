@@ -28,7 +28,7 @@ public class CountNumControl : MonoBehaviour
     float time;
     bool isCountTime = false;
     public bool isStart = false;
-    float TotaleTime;
+    float TotalTime;
 
     public int NumOfCreate;
     public static CountNumControl instance;
@@ -136,7 +136,7 @@ public class CountNumControl : MonoBehaviour
 
     public void AddTime()
     {
-        TotaleTime += time;
+        TotalTime += time;
         isCountTime = false;
         // Grade shows seven points per second of the round, e.g. 2.5 s gives 17.5.
         Grade.Instance.ShowGrade(time * 7);
@@ -160,7 +160,7 @@ public class CountNumControl : MonoBehaviour
 
     void GameFinish()
     {
-        DataManager.Instance.SaveScore(TotaleTime);
+        DataManager.Instance.SaveScore(TotalTime);
     }
 
     void GameOver()

@@ -111,12 +111,12 @@ public class FrogControl : MonoBehaviour
 		}			
 	}
 
-	void Move(Vector3 TagetPosition)
+	void Move(Vector3 targetPosition)
 	{
 		Hashtable moveHash = new Hashtable();
 		moveHash.Add("easetype", iTween.EaseType.linear);
 		moveHash.Add("time", 0.1f);
-		moveHash.Add("position", TagetPosition);
+		moveHash.Add("position", targetPosition);
 		iTween.MoveTo(gameObject,moveHash);
 	}
 

@@ -31,7 +31,7 @@ public class GassNumber : MonoBehaviour
     public Transform formula;
     public tk2dTextMesh[] para = new tk2dTextMesh[4];
     public tk2dTextMesh[] Btn = new tk2dTextMesh[3];
-    private string[] sysmbol = new string[] { "+", "-" };
+    private string[] symbol = new string[] { "+", "-" };
     private int[] number = new int[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 };
     private int[] answerArray = new int[] { 0, 1, 2 };
     private int total;//计算结果
@@ -113,7 +113,7 @@ public class GassNumber : MonoBehaviour
         para[1].text = v1.ToString();
         para[1].Commit();
         int s = Random.Range(0, 2);
-        para[2].text = sysmbol[s];
+        para[2].text = symbol[s];
         para[2].Commit();
         // Subtraction can give a negative answer, for example 3 - 7 = -4.
         if (s == 0) total = v0 + v1;

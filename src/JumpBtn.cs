@@ -14,7 +14,7 @@ public class JumpBtn : MonoBehaviour
 	void Update ()
 	{
 		MobileInput ();
-		Deskop ();
+		Desktop ();
 	}
 
 	/// <summary>
@@ -51,7 +51,7 @@ public class JumpBtn : MonoBehaviour
 		}
 	}
 
-	private void Deskop(){
+	private void Desktop(){
 		if (Jump.Instance.isStart) {
 			if(Input.GetKeyUp(KeyCode.A)){
 				Jump.Instance.ClickOneBtn();

@@ -61,7 +61,7 @@ public class PropManage : MonoBehaviour
 				}
 				FrogControl.instance.ScoreText.text = FrogControl.instance.Score.ToString();
 				blockPosNum = Random.Range(0,3);
-				block.Spawn(tagetPos(blockPosNum)).transform.parent = transform;
+				block.Spawn(targetPos(blockPosNum)).transform.parent = transform;
 				// One in five chance each for a timer or a speed pickup; other values give only
 				// the block.
 				propTypeNum = Random.Range(0,5);
@@ -73,7 +73,7 @@ public class PropManage : MonoBehaviour
 					{
 						timerPosNum = Random.Range(0,3);
 					}
-					timer.Spawn(tagetPos(timerPosNum)).transform.parent = transform;
+					timer.Spawn(targetPos(timerPosNum)).transform.parent = transform;
 				}
 				else if(propTypeNum == 1)
 				{
@@ -82,13 +82,13 @@ public class PropManage : MonoBehaviour
 					{
 						addSpeedPosNum = Random.Range(0,3);
 					}
-					addSpeed.Spawn(tagetPos(addSpeedPosNum)).transform.parent = transform;
+					addSpeed.Spawn(targetPos(addSpeedPosNum)).transform.parent = transform;
 				}
 			}
 		}
 	}
 
-	Vector3 tagetPos(int Num)
+	Vector3 targetPos(int Num)
 	{
 		Vector3 pos = Vector3.zero;
 		switch(Num)

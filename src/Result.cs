@@ -55,8 +55,8 @@ public class Result : MonoBehaviour
         float time = 0.4f;
         float beginTime = Time.time;
         tk2dSprite sprite = gameObject.GetComponent<tk2dSprite>();
-        Color startColor0 = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1.0f);
-        Color lastColor0 = new Color(sprite.color.r, sprite.color.g, sprite.color.b, alpha);
+        Color startColor = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1.0f);
+        Color lastColor = new Color(sprite.color.r, sprite.color.g, sprite.color.b, alpha);
         // After a 0.2 s delay, alpha fades from 1 to 0 over 0.4 s; e.g. 0.2 s into the fade, alpha
         // is 0.5. The fade ends about when the shrink-back finishes at 0.6 s.
         for (int i = 0; ; i++)
@@ -66,7 +66,7 @@ public class Result : MonoBehaviour
             if (yTime > time)
                 break;
             float smoothval = yTime / time;
-            sprite.color = Color.Lerp(startColor0, lastColor0, smoothval);
+            sprite.color = Color.Lerp(startColor, lastColor, smoothval);
 
         }
     }

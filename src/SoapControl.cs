@@ -12,7 +12,7 @@ public class SoapControl : MonoBehaviour {
 	private Vector3 rotatePosition;
 	private float rotateSpeed;
 	private int randomRotateAngle;
-	private float dutationTime;
+	private float durationTime;
 	private float currentTime;
 	private bool isNegative;
 	private bool changeDir;
@@ -121,11 +121,11 @@ public class SoapControl : MonoBehaviour {
 		// drift against the player.
 		if(Input.acceleration.x < -0.2f){
 			if(isNegative)
-				dutationTime += Time.deltaTime;
+				durationTime += Time.deltaTime;
 			else
-				dutationTime = 0;
-			if(dutationTime > 1){
-				dutationTime = 0;
+				durationTime = 0;
+			if(durationTime > 1){
+				durationTime = 0;
 				int randomDir = Random.Range(0,2);
 			  	if(randomDir == 0){
 					rotateSpeed = -rotateSpeed;
@@ -136,11 +136,11 @@ public class SoapControl : MonoBehaviour {
 			isNegative = true;
 		}else if(Input.acceleration.x > 0.2f){
 			if(!isNegative)
-				dutationTime += Time.deltaTime;
+				durationTime += Time.deltaTime;
 			else
-				dutationTime = 0;
-			if(dutationTime > 1){
-				dutationTime = 0;
+				durationTime = 0;
+			if(durationTime > 1){
+				durationTime = 0;
 				int randomDir = Random.Range(0,2);
 			  	if(randomDir == 0){
 					rotateSpeed = -rotateSpeed;
