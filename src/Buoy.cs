@@ -47,7 +47,7 @@ public class Buoy : MonoBehaviour
     void OneStep()
     {
         step = 1;
-        StartCoroutine(JugePosition());
+        StartCoroutine(JudgePosition());
         Hashtable iTweenArgs = new Hashtable();
         iTweenArgs.Add("easeType", iTween.EaseType.linear);
         iTweenArgs.Add("time", 0.1f);
@@ -59,7 +59,7 @@ public class Buoy : MonoBehaviour
     void TwoStep()
     {
         step = 2;
-        StartCoroutine(JugePosition());
+        StartCoroutine(JudgePosition());
         Hashtable iTweenArgs = new Hashtable();
         iTweenArgs.Add("easeType", iTween.EaseType.linear);
         iTweenArgs.Add("time", 0.1f);
@@ -68,7 +68,7 @@ public class Buoy : MonoBehaviour
 
     }
 
-    IEnumerator JugePosition()
+    IEnumerator JudgePosition()
     {
         // Disables both buttons until the 0.13 s move (0.1 s tween) has settled, so presses can't
         // overlap.

@@ -96,12 +96,12 @@ public class BuoyManager : MonoBehaviour
         // ends at 6.
         for (int i = 0; i < 6; i++)
         {
-            Buoy buoy = JugeBuoy(BuoyNum[i]).Spawn(initPos + i * offset);
+            Buoy buoy = JudgeBuoy(BuoyNum[i]).Spawn(initPos + i * offset);
             buoy.transform.parent = transform;
             buoyNums++;
         }
     }
-    Buoy JugeBuoy(int buoyNum)
+    Buoy JudgeBuoy(int buoyNum)
     {
         if (buoyNum == 1)
         {
@@ -135,9 +135,9 @@ public class BuoyManager : MonoBehaviour
             SoundManager.instance.PlayAudioClip(walkSound);
             // A new tile is spawned at slot 6, just off the right end of the row, before the
             // existing tiles shift left.
-            Buoy buoy = JugeBuoy(BuoyNum[buoyNums]).Spawn(initPos + 6 * offset);
+            Buoy buoy = JudgeBuoy(BuoyNum[buoyNums]).Spawn(initPos + 6 * offset);
             buoy.transform.parent = transform;
-            JugeNum();
+            NextBuoyNum();
             TriggerOneStepClick();
 
             Player.Play("Level_JumpWalk");
@@ -149,14 +149,14 @@ public class BuoyManager : MonoBehaviour
         if (isStart)
         {
             SoundManager.instance.PlayAudioClip(jumpSound);
-            Buoy buoy = JugeBuoy(BuoyNum[buoyNums]).Spawn(initPos + 6 * offset);
+            Buoy buoy = JudgeBuoy(BuoyNum[buoyNums]).Spawn(initPos + 6 * offset);
             buoy.transform.parent = transform;
-            JugeNum();
+            NextBuoyNum();
             // A double step spawns two tiles, at slots 6 and 7, so the row stays six tiles wide
             // after moving 2.7.
-            Buoy buoy2 = JugeBuoy(BuoyNum[buoyNums]).Spawn(initPos + 7 * offset);
+            Buoy buoy2 = JudgeBuoy(BuoyNum[buoyNums]).Spawn(initPos + 7 * offset);
             buoy2.transform.parent = transform;
-            JugeNum();
+            NextBuoyNum();
             TriggerTwoStepClick();
             StartCoroutine(stepTwo());
         }
@@ -184,7 +184,7 @@ public class BuoyManager : MonoBehaviour
 
     }
 
-    void JugeNum()
+    void NextBuoyNum()
     {
         buoyNums++;
         // Wraps the pattern index so the 13-slot sequence repeats endlessly.

@@ -15,7 +15,7 @@ public class GoldenFingers : MonoBehaviour {
 	public bool isTimeController;
 	public bool[] isCanClick = new bool[5];
 	public static int count;
-	public static int statue;
+	public static int round;
 	private float time;
 
 	public static GoldenFingers Instance
@@ -53,7 +53,7 @@ public class GoldenFingers : MonoBehaviour {
 	}
 	void GameStart()
 	{
-		statue = 0;
+		round = 0;
 		OpenGaps();
 		time = 0;
 		timeTextMesh.text = time.ToString("0.00");
@@ -82,7 +82,7 @@ public class GoldenFingers : MonoBehaviour {
 		HitGap(n);
 		if(count == 5)
 		{
-			statue = 1;
+			round = 1;
 			OpenGaps();
 		}
 	}

@@ -20,11 +20,11 @@ public class Jump : MonoBehaviour
 
 	public tk2dTextMesh timeTextMesh;
 
-	private GameObject[] tump;
+	private GameObject[] stumps;
 
 	private float time =20f;
 
-	private bool isoK;
+	private bool isOk;
 
 	private int stumpNumber;
 
@@ -144,42 +144,42 @@ public class Jump : MonoBehaviour
 	{
 		BoyAnimation.Instance.RendererTrue ();
 		time = 20f;
-		isoK = false;
+		isOk = false;
 		stumpNumber = 0;
 		isTimeClick = false;
 		// Slot 4 is left null on purpose; MoveHead fills it with a new far stump on the next hop.
-		tump = new GameObject[5];
-		tump [0] = Instantiate (station, new Vector3 (0, -4, -0.04f), Quaternion.identity) as GameObject;
-		tump [0].transform.parent = stumpParent.transform;
-		tump [1] =Instantiate( stumpOne, position[2] , Quaternion.identity) as GameObject;
-		tump [1].transform.localScale = scale[2];
-		tump [1].transform.parent = stumpParent.transform;
-		tump [2] = Instantiate (stumpDouble, position[3], Quaternion.identity) as GameObject;
-		tump [2].transform.localScale = scale[3];
-		tump [2].transform.parent = stumpParent.transform;
-		tump [3] = Instantiate (stumpDouble, position[4], Quaternion.identity) as GameObject;
-		tump[3].transform.localScale = scale[4];
-		tump [3].transform.parent = stumpParent.transform;
+		stumps = new GameObject[5];
+		stumps [0] = Instantiate (station, new Vector3 (0, -4, -0.04f), Quaternion.identity) as GameObject;
+		stumps [0].transform.parent = stumpParent.transform;
+		stumps [1] =Instantiate( stumpOne, position[2] , Quaternion.identity) as GameObject;
+		stumps [1].transform.localScale = scale[2];
+		stumps [1].transform.parent = stumpParent.transform;
+		stumps [2] = Instantiate (stumpDouble, position[3], Quaternion.identity) as GameObject;
+		stumps [2].transform.localScale = scale[3];
+		stumps [2].transform.parent = stumpParent.transform;
+		stumps [3] = Instantiate (stumpDouble, position[4], Quaternion.identity) as GameObject;
+		stumps[3].transform.localScale = scale[4];
+		stumps [3].transform.parent = stumpParent.transform;
 		// Puts the hero 1.9 units above the starting station and keeps that spot in pos as the
 		// landing target for every hop.
-		hero.gameObject.transform.position=new Vector3(hero.gameObject.transform.position.x,tump[0].gameObject.transform.position.y+1.9f,hero.gameObject.transform.position.z);
+		hero.gameObject.transform.position=new Vector3(hero.gameObject.transform.position.x,stumps[0].gameObject.transform.position.y+1.9f,hero.gameObject.transform.position.z);
 		pos=hero.transform.position;
 	}
 
 	public void ClickOneBtn(){
 		if (!isWin && !isOnJump) {
 			isTimeClick = true;
-			isoK = true;
+			isOk = true;
 			MoveHead ();
 			BoyJump ();
 			BoyAnimation.Instance.OneStand();
 			// The hop counts as correct when the next stump is a single or the win stump; only a
 			// double stump makes it fail.
-			if (tump [1].gameObject.name != "Stump_win(Clone)") {
-				if(tump [1].gameObject.name !="Stump_one(Clone)"){
-					// Clearing isoK stops ChangeArray from shifting the slots, so the failed hop
+			if (stumps [1].gameObject.name != "Stump_win(Clone)") {
+				if(stumps [1].gameObject.name !="Stump_one(Clone)"){
+					// Clearing isOk stops ChangeArray from shifting the slots, so the failed hop
 					// does not advance the stumps.
-					isoK = false;
+					isOk = false;
 					// Blocks further input until DelayTime has moved the stumps back.
 					isOnJump = true;
 					BoyAnimation.Instance.OneLose ();
@@ -204,13 +204,13 @@ public class Jump : MonoBehaviour
 	public void ClickDoubleBtn(){
 		if (!isWin && !isOnJump) {
 			isTimeClick = true;
-			isoK = true;
+			isOk = true;
 			MoveHead ();
 			BoyJump ();
 			BoyAnimation.Instance.DoubleStand();
 			// A double hop fails on every stump that is not a double, the win stump included.
-			if (tump [1].gameObject.name != "Stump_double(Clone)") {
-				isoK = false;
+			if (stumps [1].gameObject.name != "Stump_double(Clone)") {
+				isOk = false;
 				isOnJump = true;
 				BoyAnimation.Instance.DoubleLose ();
 				JudgeIsCorrect ();
@@ -224,14 +224,14 @@ public class Jump : MonoBehaviour
 	public void MoveHead ()
 	{
 		SoundManager.instance.PlayAudioClip (JumpSound);
-		if (tump [0] != null) {
-				iTween.MoveTo (tump [0].gameObject, 
+		if (stumps [0] != null) {
+				iTween.MoveTo (stumps [0].gameObject, 
 						iTween.Hash ("position",
 				position [0],
 				"time",
 				0.05f, "easetype", 
 				iTween.EaseType.linear));
-				iTween.ScaleTo (tump [0].gameObject,
+				iTween.ScaleTo (stumps [0].gameObject,
 						iTween.Hash ("scale",
 				scale [0],
 				"time",
@@ -239,28 +239,28 @@ public class Jump : MonoBehaviour
 				iTween.EaseType.linear));
 			}
 
-		if (tump [1] != null) {
-			iTween.MoveTo (tump [1].gameObject, 
+		if (stumps [1] != null) {
+			iTween.MoveTo (stumps [1].gameObject, 
 						iTween.Hash ("position",
 				position [1],
 				"time",
 				0.05f, "easetype", 
 				iTween.EaseType.linear));
-			iTween.ScaleTo (tump [1].gameObject, 
+			iTween.ScaleTo (stumps [1].gameObject, 
 						iTween.Hash ("scale",
 				scale [1],
 				"time",
 				0.05f, "easetype", 
 				iTween.EaseType.linear));
 			}
-		if (tump [2] != null) {
-			iTween.MoveTo (tump [2].gameObject,
+		if (stumps [2] != null) {
+			iTween.MoveTo (stumps [2].gameObject,
 						iTween.Hash ("position",
 				position [2],
 				"time",
 				0.05f, "easetype", 
 				iTween.EaseType.linear));
-			iTween.ScaleTo (tump [2].gameObject, 
+			iTween.ScaleTo (stumps [2].gameObject, 
 						iTween.Hash ("scale",
 				scale [2],
 				"time",
@@ -268,14 +268,14 @@ public class Jump : MonoBehaviour
 				iTween.EaseType.linear));
 		}
 				
-		if (tump [3] != null) {
-			iTween.MoveTo (tump [3].gameObject, 
+		if (stumps [3] != null) {
+			iTween.MoveTo (stumps [3].gameObject, 
 						iTween.Hash ("position",
 				position [3],
 				"time",
 				0.05f, "easetype", 
 				iTween.EaseType.linear));
-			iTween.ScaleTo (tump [3].gameObject, 
+			iTween.ScaleTo (stumps [3].gameObject, 
 						iTween.Hash ("scale",
 				scale [3],
 				"time",
@@ -288,14 +288,14 @@ public class Jump : MonoBehaviour
 					// Random.Range with int bounds excludes the upper bound, so this picks 1 or 2
 					// with equal chance.
 					if (Random.Range(1,3) == 1) {
-						tump [3] = Instantiate (stumpOne, position [4], Quaternion.identity) as GameObject;
+						stumps [3] = Instantiate (stumpOne, position [4], Quaternion.identity) as GameObject;
 					} else {
-						tump [3] = Instantiate (stumpDouble, position [4], Quaternion.identity) as GameObject;
+						stumps [3] = Instantiate (stumpDouble, position [4], Quaternion.identity) as GameObject;
 					}
 				}
-				tump [3].transform.localScale = scale[4];
-				tump [3].transform.parent = stumpParent.transform;
-				iTween.MoveTo (tump [3].gameObject, 
+				stumps [3].transform.localScale = scale[4];
+				stumps [3].transform.parent = stumpParent.transform;
+				iTween.MoveTo (stumps [3].gameObject, 
 						iTween.Hash ("position",
 					position[3],
 				"time",
@@ -305,7 +305,7 @@ public class Jump : MonoBehaviour
 				"ChangeArray", 
 				"oncompletetarget",
 				gameObject));
-				iTween.ScaleTo (tump [3].gameObject, 
+				iTween.ScaleTo (stumps [3].gameObject, 
 						iTween.Hash ("scale",
 				scale [3],
 				"time",
@@ -315,27 +315,27 @@ public class Jump : MonoBehaviour
 				gameObject));
 		}
 
-		if (tump [4] == null) {
+		if (stumps [4] == null) {
 				if(stumpNumber < 27){
 					if (Random.Range(1,3) == 1) {
-						tump [4] = Instantiate (stumpOne, position[5], Quaternion.identity) as GameObject;
+						stumps [4] = Instantiate (stumpOne, position[5], Quaternion.identity) as GameObject;
 				} else {
-						tump [4] = Instantiate (stumpDouble, position[5], Quaternion.identity) as GameObject;
+						stumps [4] = Instantiate (stumpDouble, position[5], Quaternion.identity) as GameObject;
 					}
 				}
 				else {
-					tump[4]=Instantiate (tumpWin,position[5], Quaternion.identity) as GameObject;
+					stumps[4]=Instantiate (tumpWin,position[5], Quaternion.identity) as GameObject;
 						// After the first win stump has spawned, later win-stump copies hide their
 						// first two sprites.
 						if(stumpNumber > 27){
-					tump[4].gameObject.GetComponentsInChildren<tk2dSprite>()[0].gameObject.renderer.enabled = false;
-					tump[4].gameObject.GetComponentsInChildren<tk2dSprite>()[1].gameObject.renderer.enabled = false;
+					stumps[4].gameObject.GetComponentsInChildren<tk2dSprite>()[0].gameObject.renderer.enabled = false;
+					stumps[4].gameObject.GetComponentsInChildren<tk2dSprite>()[1].gameObject.renderer.enabled = false;
 						}
 				}
-				tump [4].transform.localScale = scale[5];
-				tump [4].transform.parent = stumpParent.transform;
-				// ChangeArray runs on completion and shifts the slots only when isoK is set.
-				iTween.MoveTo (tump [4].gameObject,
+				stumps [4].transform.localScale = scale[5];
+				stumps [4].transform.parent = stumpParent.transform;
+				// ChangeArray runs on completion and shifts the slots only when isOk is set.
+				iTween.MoveTo (stumps [4].gameObject,
 						iTween.Hash ("position",
 						position[4],
 				"time",
@@ -345,7 +345,7 @@ public class Jump : MonoBehaviour
 				"ChangeArray", 
 				"oncompletetarget",
 				gameObject));
-				iTween.ScaleTo (tump [4].gameObject, 
+				iTween.ScaleTo (stumps [4].gameObject, 
 						iTween.Hash ("scale",
 				scale [4],
 				"time",
@@ -354,7 +354,7 @@ public class Jump : MonoBehaviour
 				"oncompletetarget",
 				gameObject));
 		} else {
-			iTween.MoveTo (tump [4].gameObject, 
+			iTween.MoveTo (stumps [4].gameObject, 
 						iTween.Hash ("position",
 						position[4],
 				"time",
@@ -364,7 +364,7 @@ public class Jump : MonoBehaviour
 				"ChangeArray", 
 				"oncompletetarget",
 				gameObject));
-				iTween.ScaleTo (tump [4].gameObject, 
+				iTween.ScaleTo (stumps [4].gameObject, 
 						iTween.Hash ("scale",
 				scale [4],
 				"time",
@@ -377,28 +377,28 @@ public class Jump : MonoBehaviour
 	
 	public void MoveBack ()
 	{
-		if (tump [4] != null) {
-			iTween.MoveTo (tump [4].gameObject, 
+		if (stumps [4] != null) {
+			iTween.MoveTo (stumps [4].gameObject, 
 						iTween.Hash ("position",
 							position[5],
 				"time",
 				0.05f, "easetype", 
 				iTween.EaseType.linear));
-				iTween.ScaleTo (tump [4].gameObject,
+				iTween.ScaleTo (stumps [4].gameObject,
 						iTween.Hash ("scale",
 				scale [5],
 				"time",
 				0.05f, "easetype", 
 				iTween.EaseType.linear));
 		}
-		if (tump [3] != null) {
-				iTween.MoveTo (tump [3].gameObject,
+		if (stumps [3] != null) {
+				iTween.MoveTo (stumps [3].gameObject,
 						iTween.Hash ("position",
 							position[4],
 				"time",
 				0.05f, "easetype", 
 				iTween.EaseType.linear));
-				iTween.ScaleTo (tump [3].gameObject, 
+				iTween.ScaleTo (stumps [3].gameObject, 
 						iTween.Hash ("scale",
 				scale [4],
 				"time",
@@ -406,14 +406,14 @@ public class Jump : MonoBehaviour
 				iTween.EaseType.linear));
 		}
 		
-		if (tump [2] != null) {
-			iTween.MoveTo (tump [2].gameObject,
+		if (stumps [2] != null) {
+			iTween.MoveTo (stumps [2].gameObject,
 						iTween.Hash ("position",
 							position[3],
 				"time",
 				0.05f, "easetype", 
 				iTween.EaseType.linear));
-				iTween.ScaleTo (tump [2].gameObject,
+				iTween.ScaleTo (stumps [2].gameObject,
 						iTween.Hash ("scale",
 				scale [3],
 				"time",
@@ -421,14 +421,14 @@ public class Jump : MonoBehaviour
 				iTween.EaseType.linear));
 		}
 		
-		if (tump [1] != null) {
-				iTween.MoveTo (tump [1].gameObject, 
+		if (stumps [1] != null) {
+				iTween.MoveTo (stumps [1].gameObject, 
 						iTween.Hash ("position",
 							position[2],
 				"time",
 				0.05f, "easetype", 
 				iTween.EaseType.linear));
-				iTween.ScaleTo (tump [1].gameObject,
+				iTween.ScaleTo (stumps [1].gameObject,
 						iTween.Hash ("scale",
 				scale [2],
 				"time",
@@ -436,10 +436,10 @@ public class Jump : MonoBehaviour
 				iTween.EaseType.linear));
 		}
 		
-		if (tump [0] != null) {
+		if (stumps [0] != null) {
 			// The station has a fixed spot lower on screen and is not scaled, unlike the stumps.
-			if(tump[0].gameObject.name == "station(Clone)"){
-				iTween.MoveTo (tump [0].gameObject,
+			if(stumps[0].gameObject.name == "station(Clone)"){
+				iTween.MoveTo (stumps [0].gameObject,
 						iTween.Hash ("position",
 						new Vector3(0f,-5.1f,-0.05f),
 				"time",
@@ -450,7 +450,7 @@ public class Jump : MonoBehaviour
 				"oncompletetarget",
 				gameObject));
 			}else{
-				iTween.MoveTo (tump [0].gameObject, 
+				iTween.MoveTo (stumps [0].gameObject, 
 						iTween.Hash ("position",
 							position[1],
 				"time",
@@ -460,7 +460,7 @@ public class Jump : MonoBehaviour
 				"ChangeBoyAnimation", 
 				"oncompletetarget",
 				gameObject));
-				iTween.ScaleTo (tump [0].gameObject,
+				iTween.ScaleTo (stumps [0].gameObject,
 						iTween.Hash ("scale",
 				scale [1],
 				"time",
@@ -507,21 +507,21 @@ public class Jump : MonoBehaviour
 	/// </summary>
 	public void ChangeArray ()
 	{
-		if (isoK) {
+		if (isOk) {
 			stumpNumber++;
-			Destroy (tump [0]);
-			for (int i = 0; i < tump.Length-1; i++) {
-				tump [i] = tump [i + 1];
+			Destroy (stumps [0]);
+			for (int i = 0; i < stumps.Length-1; i++) {
+				stumps [i] = stumps [i + 1];
 			}
-			tump[4] = null;
+			stumps[4] = null;
 		}
 	}
 
 	public void ChangeBoyAnimation(){
 		isOnJump = false;
-		if(tump [0].gameObject.name == "station(Clone)"){
+		if(stumps [0].gameObject.name == "station(Clone)"){
 				BoyAnimation.Instance.DefaultStand ();
-		}else if(tump [0].gameObject.name == "Stump_double(Clone)"){
+		}else if(stumps [0].gameObject.name == "Stump_double(Clone)"){
 				BoyAnimation.Instance.DoubleStand();
 			}else{
 				BoyAnimation.Instance.OneStand();
@@ -555,7 +555,7 @@ public class Jump : MonoBehaviour
 	public void ReStartGame ()
 	{
 		for (int i = 0; i < 5; i++) {
-				Destroy (tump [i]);
+				Destroy (stumps [i]);
 		}
 		Init ();
 	}

@@ -18,7 +18,7 @@ public class Penguin : MonoBehaviour
 
 	private int indexPenguin;
 
-	private bool isPengui;
+	private bool isRunning;
 
 	private Vector3 defaultPosition;
 
@@ -123,7 +123,7 @@ public class Penguin : MonoBehaviour
 			isLose = true;
 			LeftButton.enabled = false;
 			RightButton.enabled = false;
-			isPengui = false;
+			isRunning = false;
 			GameEventManager.TriggerGameOver ();
 			DataManager.Instance.FailIntroduce = "把牛牛看丢了";
 		}
@@ -135,7 +135,7 @@ public class Penguin : MonoBehaviour
 		RandomNumber = new int[]{-1,-1,-1,-1,-1};
 		loseFont = null;
 		isLose = false;
-		isPengui = false;
+		isRunning = false;
 		index = -1;
 		iceNumber = 0;
 		time = 0;
@@ -230,7 +230,7 @@ public class Penguin : MonoBehaviour
 		// Waits 3 to 6 whole seconds, since the integer upper bound is excluded.
 		yield return new WaitForSeconds (Random.Range (3, 7));
 		indexPenguin = RandomNumber[index];
-		isPengui = true;
+		isRunning = true;
 		isTimeController = true;
 		penguin[indexPenguin].state.SetAnimation(0,"run",false);
 	}
@@ -242,9 +242,9 @@ public class Penguin : MonoBehaviour
 		Debug.Log (name);
 		Debug.Log (penguin [indexPenguin].gameObject.name);
 		// Button names must match the figure object names for a correct press to count. A press
-		// before any figure runs fails because isPengui is false.
-		if (isPengui && name == penguin[indexPenguin].gameObject.name) {
-			isPengui=false;
+		// before any figure runs fails because isRunning is false.
+		if (isRunning && name == penguin[indexPenguin].gameObject.name) {
+			isRunning=false;
 			iceNumber++;
 			CountWalkNumber();
 			penguin[indexPenguin].state.SetAnimation(0,"ice",false);
@@ -260,7 +260,7 @@ public class Penguin : MonoBehaviour
 				loseFont = "不是红牛牛哦！";
 			}
 			// This check comes after the colour message so an early press always overrides it.
-			if(!isPengui){
+			if(!isRunning){
 				loseFont = "滑板鞋还在准备中……";
 			}
 			StartCoroutine(waitOver());

@@ -77,7 +77,7 @@ public class StackCake : MonoBehaviour {
 		}
 		cakeTemp[0].transform.FindChild("scale").gameObject.GetComponent<tk2dTextMesh>().text=scale[0].ToString()+"%";
 		cakeTemp[0].transform.parent=cakeParent.transform;
-		CancleSprict(0);
+		CancelScript(0);
 	}
 	public void GameStart()
 	{
@@ -164,7 +164,7 @@ public class StackCake : MonoBehaviour {
 		}
 		StartCoroutine(WaitForFailed());
 	}
-	public void CancleSprict(int i)
+	public void CancelScript(int i)
 	{
 		cakeTemp[i].gameObject.GetComponent<stackClick>().enabled=false;
 	}

@@ -6,7 +6,7 @@ public class stackClick : MonoBehaviour {
 	private bool isclick;
 	private bool isWait;
 	private int scale;
-	private float i;
+	private float size;
 	
 	public AudioClip energySound;
 
@@ -18,7 +18,7 @@ public class stackClick : MonoBehaviour {
 	void Start()
 	{
 		isclick=false;
-		i=StackCake.Instance.randomNum[StackCake.num];
+		size=StackCake.Instance.randomNum[StackCake.num];
 	}
 	
 	void Update()
@@ -31,12 +31,12 @@ public class stackClick : MonoBehaviour {
 	
 	private void Operate()
 	{
-		scale=Mathf.FloorToInt(i*100f);
+		scale=Mathf.FloorToInt(size*100f);
 		if(Input.GetMouseButton(0)&&!isclick)
 		{
-			gameObject.GetComponent<tk2dSprite>().scale=new Vector3(i,i,1);
+			gameObject.GetComponent<tk2dSprite>().scale=new Vector3(size,size,1);
 			transform.FindChild("scale").gameObject.GetComponent<tk2dTextMesh>().text=scale.ToString()+"%";
-			transform.FindChild("scale").gameObject.GetComponent<tk2dTextMesh>().scale=new Vector3(i,i,1);
+			transform.FindChild("scale").gameObject.GetComponent<tk2dTextMesh>().scale=new Vector3(size,size,1);
 			StackCake.Instance.scale[StackCake.num]=scale;
 			// The box grows one step each 0.2 seconds it is held, whatever the frame rate.
 			if(!isWait)
@@ -72,7 +72,7 @@ public class stackClick : MonoBehaviour {
 	{
 		isWait=true;
 		yield return new WaitForSeconds(0.2f);
-		i+=0.01f;
+		size+=0.01f;
 		isWait=false;
 	}
 	
@@ -81,7 +81,7 @@ public class stackClick : MonoBehaviour {
 		if(StackCake.num<=4)
 		{
 			StackCake.Instance.Move(StackCake.num);
-			StackCake.Instance.CancleSprict(StackCake.num);
+			StackCake.Instance.CancelScript(StackCake.num);
 			StackCake.num++;
 		}
 		else
@@ -91,7 +91,7 @@ public class stackClick : MonoBehaviour {
 				StackCake.Instance.GetScole();
 			}
 			StackCake.Instance.Move(5);
-			StackCake.Instance.CancleSprict(5);
+			StackCake.Instance.CancelScript(5);
 		}
 	}
 }

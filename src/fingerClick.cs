@@ -24,11 +24,11 @@ public class fingerClick : MonoBehaviour {
 				{
 					GoldenFingers.count++;
 					GoldenFingers.Instance.isCanClick[0]=false;
-					if(GoldenFingers.statue==0)
+					if(GoldenFingers.round==0)
 					{
 						GoldenFingers.Instance.Gapchange1(1);
 					}
-					else if(GoldenFingers.statue==1)
+					else if(GoldenFingers.round==1)
 					{
 						GoldenFingers.Instance.Gapchange2(1);
 					}
@@ -37,11 +37,11 @@ public class fingerClick : MonoBehaviour {
 				{
 					GoldenFingers.count++;
 					GoldenFingers.Instance.isCanClick[1]=false;
-					if(GoldenFingers.statue==0)
+					if(GoldenFingers.round==0)
 					{
 					GoldenFingers.Instance.Gapchange1(2);
 					}
-					else if(GoldenFingers.statue==1)
+					else if(GoldenFingers.round==1)
 					{
 						GoldenFingers.Instance.Gapchange2(2);
 					}
@@ -50,11 +50,11 @@ public class fingerClick : MonoBehaviour {
 				{
 					GoldenFingers.count++;
 					GoldenFingers.Instance.isCanClick[2]=false;
-					if(GoldenFingers.statue==0)
+					if(GoldenFingers.round==0)
 					{
 						GoldenFingers.Instance.Gapchange1(3);
 					}
-					else if(GoldenFingers.statue==1)
+					else if(GoldenFingers.round==1)
 					{
 						GoldenFingers.Instance.Gapchange2(3);
 					}
@@ -63,11 +63,11 @@ public class fingerClick : MonoBehaviour {
 				{
 					GoldenFingers.count++;
 					GoldenFingers.Instance.isCanClick[3]=false;
-					if(GoldenFingers.statue==0)
+					if(GoldenFingers.round==0)
 					{
 						GoldenFingers.Instance.Gapchange1(4);
 					}
-					else if(GoldenFingers.statue==1)
+					else if(GoldenFingers.round==1)
 					{
 						GoldenFingers.Instance.Gapchange2(4);
 					}
@@ -76,11 +76,11 @@ public class fingerClick : MonoBehaviour {
 				{
 					GoldenFingers.count++;
 					GoldenFingers.Instance.isCanClick[4]=false;
-					if(GoldenFingers.statue==0)
+					if(GoldenFingers.round==0)
 					{
 						GoldenFingers.Instance.Gapchange1(5);
 					}
-					else if(GoldenFingers.statue==1)
+					else if(GoldenFingers.round==1)
 					{
 						GoldenFingers.Instance.Gapchange2(5);
 					}
