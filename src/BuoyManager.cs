@@ -59,7 +59,7 @@ public class BuoyManager : MonoBehaviour
         // GameFinish raises it to at least 0.
         Score = -1;
         // Pattern of 13 slots: 1 is solid ground, 0 is swamp, at slots 1, 4, 8 and 11.
-        for(int i=0;i<13;i++)
+        for(int i=0;i<BuoyNum.Length;i++)
         {
             BuoyNum[i] = 1;
         }
@@ -188,7 +188,7 @@ public class BuoyManager : MonoBehaviour
     {
         buoyNums++;
         // Wraps the pattern index so the 13-slot sequence repeats endlessly.
-        if (buoyNums == 13)
+        if (buoyNums == BuoyNum.Length)
         {
             buoyNums = 0;
         }

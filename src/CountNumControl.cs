@@ -86,7 +86,7 @@ public class CountNumControl : MonoBehaviour
         {
             list.Add(i);
         }
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < NumPos.Length; i++)
         {
             listPos.Add(i);
         }
@@ -124,10 +124,10 @@ public class CountNumControl : MonoBehaviour
             // Num reads NumOfNum and num[NumOfNum] in its Awake, so the index must be set before
             // each Spawn.
             NumOfNum = i;
-            b = Random.Range(0, 10);
+            b = Random.Range(0, NumPos.Length);
             while (!listPos.Contains(b))
             {
-                b = Random.Range(0, 10);
+                b = Random.Range(0, NumPos.Length);
             }
             listPos.Remove(b);
             numPre.Spawn(NumPos[b]).transform.parent = this.transform;

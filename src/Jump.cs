@@ -554,7 +554,7 @@ public class Jump : MonoBehaviour
 	/// </summary>
 	public void ReStartGame ()
 	{
-		for (int i = 0; i < 5; i++) {
+		for (int i = 0; i < stumps.Length; i++) {
 				Destroy (stumps [i]);
 		}
 		Init ();

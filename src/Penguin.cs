@@ -178,7 +178,7 @@ public class Penguin : MonoBehaviour
 	/// again whenever a number is already used. It decides the order in which figures run.
 	/// </summary>
 	public void RandomNumberArray(){
-		bool isCantrol = false;;
+		bool isCantrol = false;
 		int number;
 		for(int i=0;i<5;i++){
 			isCantrol=true;
